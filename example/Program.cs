@@ -28,7 +28,7 @@ public static class Level
         string[] names = { "Wall", "Pickup", "LightPickup" };
         for (int i = 0; i < 3; i++)
         {
-            prefabs[i] = new GameObject(names[i]);
+            prefabs[i] = Engine.Prefab(names[i]);
             prefabs[i].AddComponent<ObstacleScript>();
         }
         SceneManager.LoadScene(sceneName);

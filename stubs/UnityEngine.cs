@@ -126,10 +126,19 @@ namespace UnityEngine
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
     }
 
-    // The engine's frame: advances Time, calls each script's Start once before its first Update, then Update,
-    // and takes out of the scene what has been destroyed by then
+    // The engine's part: its prefab assets, and its frame, which advances Time, calls each script's Start once
+    // before its first Update, then Update, and takes out of the scene what has been destroyed by then
     public static class Engine
     {
+        // A prefab asset, as the engine loads it for a scene: a GameObject kept outside the scene,
+        // so no scene load unloads it and it is never started, updated or found
+        public static GameObject Prefab(string name)
+        {
+            GameObject prefab = new GameObject(name);
+            SceneManager.objects.Remove(prefab);
+            return prefab;
+        }
+
         public static void Step(float deltaTime)
         {
             Time.deltaTime = deltaTime;
