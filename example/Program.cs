@@ -26,7 +26,7 @@ public static class Level
     {
         GameObject[] prefabs = new GameObject[3];
         string[] names = { "Wall", "Pickup", "LightPickup" };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < prefabs.Length; i++)
         {
             prefabs[i] = Engine.Prefab(names[i]);
             prefabs[i].AddComponent<ObstacleScript>();
@@ -35,7 +35,7 @@ public static class Level
         Time.time = 0f;
         spawnScript spawner = new GameObject("Spawner").AddComponent<spawnScript>();
         spawner.spawnPoints = new GameObject[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < spawner.spawnPoints.Length; i++)
         {
             spawner.spawnPoints[i] = new GameObject("SpawnPoint" + i);
             spawner.spawnPoints[i].transform.position = new Vector3(i * 10f, 0f, 100f);
